@@ -23,17 +23,17 @@ namespace Dallaza
         {
             // Runs on a pool thread and returns at once; the callback runs on that thread, and
             // exceptions are not seen by the caller.
-            new Task(async () => {
+            Task.Run(async () => {
                 HttpClient httpClient = new HttpClient();
                 string result = await httpClient.GetStringAsync(_url);
                 callback(result);
-            }).Start();
+            });
             return this;
         }
 
         public Web GetFile(string path, Action<int> callback)
         {
-            new Task(async () => {
+            Task.Run(async () => {
                 var client = new HttpClient();
                 // The response is requested before the file check, so an existing file still costs
                 // a request.
@@ -51,14 +51,14 @@ namespace Dallaza
                     await response.Content.CopyToAsync(fs);
                 }
                 callback(100);
-            }).Start();
+            });
             return this;
         }
 
 
         public Web GetFileWithHash(string path, string hash, Action<int> callback)
         {
-            new Task(async () => {
+            Task.Run(async () => {
                 var client = new HttpClient();
                 var response = await client.GetAsync(_url);
 
@@ -90,7 +90,7 @@ namespace Dallaza
                     throw new System.IO.InvalidDataException("Downloaded file does not match the expected SHA-256 hash.");
                 }
                 callback(100);
-            }).Start();
+            });
             return this;
         }
 

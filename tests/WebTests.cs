@@ -51,5 +51,22 @@ namespace Dallaza.Tests
                 Assert.Equal("abc", File.ReadAllText(path));
             }
         }
+
+        [Fact]
+        public async Task GetFileWithHashDeletesMismatchingFileAndSkipsCallback()
+        {
+            using (LocalServer server = new LocalServer(200, "abc"))
+            {
+                string path = Path.GetTempFileName();
+                bool called = false;
+                Web.Begin(server.Url).GetFileWithHash(path, "00", progress => called = true);
+                DateTime end = DateTime.Now + Timeout;
+                while (File.Exists(path) && DateTime.Now < end)
+                    await Task.Delay(20);
+                await Task.Delay(500);
+                Assert.False(File.Exists(path));
+                Assert.False(called);
+            }
+        }
     }
 }
