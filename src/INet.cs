@@ -41,15 +41,16 @@ namespace Dallaza
                 receivedString = streamReader.ReadToEnd();
             }
             // A reply that is not a JSON object still reaches the callback, as an empty JObject.
+            JObject jObject;
             try
             {
-                JObject jObject = JObject.Parse(receivedString);
-                callback(jObject);
+                jObject = JObject.Parse(receivedString);
             }
             catch
             {
-                callback(new JObject());
+                jObject = new JObject();
             }
+            callback(jObject);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -15,6 +16,10 @@ namespace Dallaza.Tests
                 INet.PostJSON(server.Url, new[] { new[] { "a", "1" }, new[] { "b", "x&y" } }, json => reply = json);
                 Assert.Equal("a=1&b=x%26y", server.RequestBody);
                 Assert.True((bool)reply["ok"]);
+
+                int calls = 0;
+                Assert.Throws<InvalidOperationException>(() => INet.PostJSON(server.Url, new[] { new[] { "a", "1" } }, json => { calls++; throw new InvalidOperationException(); }));
+                Assert.Equal(1, calls);
             }
         }
 
