@@ -56,7 +56,7 @@ namespace Dallaza
 
         public static string getSHA256(string filePath)
         {
-            SHA256 SHA256 = SHA256.Create();
+            using (SHA256 SHA256 = SHA256.Create())
             using (FileStream fileStream = File.OpenRead(filePath))
                 return BitConverter.ToString(SHA256.ComputeHash(fileStream)).Replace("-", string.Empty).ToLower();
         }

@@ -24,7 +24,7 @@ namespace Dallaza
             // Runs on a pool thread and returns at once; the callback runs on that thread, and
             // exceptions are not seen by the caller.
             Task.Run(async () => {
-                HttpClient httpClient = new HttpClient();
+                using HttpClient httpClient = new HttpClient();
                 string result = await httpClient.GetStringAsync(_url);
                 callback(result);
             });
@@ -34,10 +34,10 @@ namespace Dallaza
         public Web GetFile(string path, Action<int> callback)
         {
             Task.Run(async () => {
-                var client = new HttpClient();
+                using var client = new HttpClient();
                 // The response is requested before the file check, so an existing file still costs
                 // a request.
-                var response = await client.GetAsync(_url);
+                using var response = await client.GetAsync(_url);
 
                 if (System.IO.File.Exists(path))
                 {
@@ -59,8 +59,8 @@ namespace Dallaza
         public Web GetFileWithHash(string path, string hash, Action<int> callback)
         {
             Task.Run(async () => {
-                var client = new HttpClient();
-                var response = await client.GetAsync(_url);
+                using var client = new HttpClient();
+                using var response = await client.GetAsync(_url);
 
                 // A present file is reused only when its hash equals the expected string exactly,
                 // so the expected hash must be lowercase.
