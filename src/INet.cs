@@ -8,9 +8,9 @@ namespace Dallaza
 {
     public class INet
     {
-        public static void PostJSON(string ip, string[][] parrams, Action<JObject> callback)
+        public static void PostJSON(string url, string[][] parameters, Action<JObject> callback)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ip);
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 
             request.ServicePoint.Expect100Continue = false;
             request.ContentType = "application/x-www-form-urlencoded";
@@ -20,7 +20,7 @@ namespace Dallaza
 
             // Each pair needs at least two entries; only the value is escaped, so keys must
             // already be URL-safe.
-            foreach (string[] param in parrams)
+            foreach (string[] param in parameters)
                 wholeString += param[0] + "=" + Uri.EscapeDataString(param[1]) + "&";
 
             // Drops the trailing "&"; for pairs a=1 and b=2 the body becomes "a=1&b=2".
