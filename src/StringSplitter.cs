@@ -4,11 +4,11 @@ namespace Dallaza
 {
     public class StringSplitter
     {
-        public static string[] Split(string input, char[] indent)
+        public static string[] Split(string input, char[] separators)
         {
             // Empty pieces are dropped, so "a,,b" gives two entries and an empty or all-separator
             // input gives an empty array.
-            return input.Split(indent, StringSplitOptions.RemoveEmptyEntries);
+            return input.Split(separators, StringSplitOptions.RemoveEmptyEntries);
         }
 
         public static string[] SplitSpace(string input)
