@@ -46,19 +46,19 @@ namespace Dallaza
             // Each element becomes its JSON text: a string item keeps no quotes, while nested
             // objects are returned as formatted JSON.
             JArray array = JArray.Parse(ToString());
-            string[] _back = new string[array.Count];
+            string[] result = new string[array.Count];
             for (int i = 0; i < array.Count; i++)
             {
-                _back[i] = array[i].ToString();
+                result[i] = array[i].ToString();
             }
-            return _back;
+            return result;
         }
 
         public static string getSHA256(string filePath)
         {
-            using (SHA256 SHA256 = SHA256.Create())
+            using (SHA256 sha256 = SHA256.Create())
             using (FileStream fileStream = File.OpenRead(filePath))
-                return BitConverter.ToString(SHA256.ComputeHash(fileStream)).Replace("-", string.Empty).ToLower();
+                return BitConverter.ToString(sha256.ComputeHash(fileStream)).Replace("-", string.Empty).ToLower();
         }
     }
 }
